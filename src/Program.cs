@@ -23,8 +23,10 @@ namespace CronjobAPIWallet
                 // The title is set before the call, so it shows the count of prior successes, not
                 // the current attempt.
                 Console.Title = " [lorlenia] ระบบ cornjob [" + chk + "] ครั่ง ในเวลา [" + DateTime.Now.ToString("HH:mm:ss tt") + "] delay [10] นาที";
-                // GetResponse throws on non-2xx statuses or connection errors; nothing catches it,
-                // so the job stops there.
+                // GetResponse throws on non-2xx statuses or connection errors; the catch below
+                // prints it and the next round tries again.
+                try
+                {
                 using (webResponse = (HttpWebResponse)request.GetResponse())
                 {
                     using (stream = webResponse.GetResponseStream())
@@ -51,6 +53,11 @@ namespace CronjobAPIWallet
 
                     }
 
+                }
+                }
+                catch (Exception ex) when (ex is WebException || ex is IOException)
+                {
+                    Console.WriteLine("[" + chk + "] [meltalix] -> Token error " + ex.Message);
                 }
                 System.Threading.Thread.Sleep(100000);// 100 sec.=100,000 millis
             }

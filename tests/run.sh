@@ -25,7 +25,7 @@ check "success counts and waits for the next round" '[ $code = 124 ] && grep -q 
 run "UPC-401"
 check "other body fails and ends" '[ $code = 0 ] && [ "$out" = "[0] [meltalix] -> Token fail" ]'
 run ""
-check "no server stops with WebException" '[ $code != 0 ] && grep -q WebException <<<"$out"'
+check "no server prints an error and waits for the next round" '[ $code = 124 ] && grep -q "^\[0\] \[meltalix\] -> Token error " <<<"$out"'
 
 echo "$passed passed, $failed failed"
 [ $failed = 0 ]
