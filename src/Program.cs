@@ -17,7 +17,6 @@ namespace CronjobAPIWallet
             StreamReader reader = null;
             while (true)
             {
-                string strText = string.Empty;
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create("http://localhost/_system/api/login.php");
                 request.AutomaticDecompression = DecompressionMethods.GZip;
                 // The title is set before the call, so it shows the count of prior successes, not
